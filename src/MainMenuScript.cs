@@ -51,7 +51,7 @@ public class MainMenuScript : Menu
 
     public void MainMenuMusic()
     {
-        MM.SetActive(true);
+        MM.SetActive(PlayerPrefs.GetInt("Audio", 0) == 0);
     }
 
 
@@ -237,6 +237,7 @@ public class MainMenuScript : Menu
             Debug.Log("more apps");
             DataManager.Instance.Play_ButtonClickSound();
             MenuManager.Instance.menuStack.Push(MenuStates.MoreCoins);
+            MenuManager.Instance.currentMenuState = MenuStates.MoreCoins;
 
             Debug.Log("StoreButonBack");
         }

@@ -571,28 +571,31 @@ public sealed class SoundsManager : MonoBehaviour
 
     public void PlayFootStepSound(LevelSoundsEnum soundID)
     {
-        // All surface types draw from wallSteps, so it must be non-empty; the other arrays only
-        // set the random range and must not be longer than wallSteps.
-        if (wallSteps.Length == 0)
-        {
-            return;
-        }
+        // Each surface draws from its own clips; a surface without clips plays nothing.
+        AudioClip[] steps = null;
 
         switch (soundID)
         {
             case LevelSoundsEnum.WallFootSteps:
-                PlaySound(wallSteps[Random.Range(0, wallSteps.Length)], soundEffectsVolume, false, true);
+                steps = wallSteps;
                 break;
             case LevelSoundsEnum.RooftopFootSteps:
-                PlaySound(wallSteps[Random.Range(0, roofSteps.Length)], soundEffectsVolume, false, true);
+                steps = roofSteps;
                 break;
             case LevelSoundsEnum.StoneFootSteps:
-                PlaySound(wallSteps[Random.Range(0, stoneSteps.Length)], soundEffectsVolume, false, true);
+                steps = stoneSteps;
                 break;
             case LevelSoundsEnum.WoodFootSteps:
-                PlaySound(wallSteps[Random.Range(0, woodSteps.Length)], soundEffectsVolume, false, true);
+                steps = woodSteps;
                 break;
         }
+
+        if (steps == null || steps.Length == 0)
+        {
+            return;
+        }
+
+        PlaySound(steps[Random.Range(0, steps.Length)], soundEffectsVolume, false, true);
     }
 
     [System.Serializable]

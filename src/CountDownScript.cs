@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Counts 3, 2, 1 on LableRef a second apart, then calls CountDownFinishedDelegate.
+/// </summary>
+public class CountDownScript : MonoBehaviour
+{
+    public delegate void CountDownDelegate();
+
+    public UILabel LableRef;
+    public CountDownDelegate CountDownFinishedDelegate;
+
+    int count;
+
+    public void StartCountDown()
+    {
+        CancelInvoke("CountDownTick");
+        count = 3;
+        LableRef.text = count.ToString();
+        Invoke("CountDownTick", 1f);
+    }
+
+    void CountDownTick()
+    {
+        count--;
+        if (count > 0)
+        {
+            LableRef.text = count.ToString();
+            Invoke("CountDownTick", 1f);
+        }
+        else if (CountDownFinishedDelegate != null)
+        {
+            CountDownFinishedDelegate();
+        }
+    }
+}
