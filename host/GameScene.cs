@@ -84,6 +84,14 @@ public static class GameScene
         return menu;
     }
 
+    // A button that closes its dialog.
+    static void Close(string name, GameObject dialog)
+    {
+        UIButtonActivate button = Add<UIButtonActivate>(name, dialog.transform);
+        button.target = dialog;
+        button.state = false;
+    }
+
     static MultipleDataHandlerScript Entry(string name, Transform parent)
     {
         MultipleDataHandlerScript entry = Add<MultipleDataHandlerScript>(name, parent);
@@ -206,10 +214,10 @@ public static class GameScene
         main.soundspriteBg.spriteName = "SoundOff";
         main.Aboutus = Obj("AboutUs", root, false);
         Label("AboutUsText", main.Aboutus.transform, "About us");
-        Add<UIButtonActivate>("AboutUsBack", main.Aboutus.transform).target = main.Aboutus;
+        Close("AboutUsBack", main.Aboutus);
         main.rateUsDialog = Obj("RateUsDialog", root, false);
         Label("RateUsText", main.rateUsDialog.transform, "Enjoying the game? Rate us!");
-        Add<UIButtonActivate>("RateUsLater", main.rateUsDialog.transform).target = main.rateUsDialog;
+        Close("RateUsLater", main.rateUsDialog);
 
         HUDMenuScript hud = BuildHUD(root, menus);
         BuildPauseAndContinue(root, menus);
@@ -222,7 +230,7 @@ public static class GameScene
         options.soundVolumnBar = Bar("SoundBar", options.transform, options.gameObject, "OnSoundVolumnChange");
         options.tutorialScroll = Bar("TutorialSwitch", options.transform).gameObject.AddComponent<LimitScrollBar>();
         options.friendsMarkerScroll = Bar("FriendMarkerSwitch", options.transform).gameObject.AddComponent<LimitScrollBar>();
-        options.TestGUIBtn = Obj("TestGUIButton", options.transform);
+        options.TestGUIBtn = Sprite("TestGUIButton", options.transform).gameObject;
 
         StatsMenuScript stats = Menu<StatsMenuScript>("StatsMenu", root, menus);
         stats.highestScore = Value("HighestScore", stats.transform);
@@ -320,8 +328,8 @@ public static class GameScene
         cont.contiueCountdown = CountDown("ContinueCountDown", cont.transform);
         cont.continueTitle = Label("ContinueTitle", cont.transform);
         cont.continuePrice = Label("ContinuePrice", cont.transform);
-        cont.yesBtn = Add<UIImageButton>("ContinueButton", cont.transform);
-        cont.skipBtn = Add<UIImageButton>("SkipButton", cont.transform);
+        cont.yesBtn = Sprite("ContinueButton", cont.transform).gameObject.AddComponent<UIImageButton>();
+        cont.skipBtn = Sprite("SkipButton", cont.transform).gameObject.AddComponent<UIImageButton>();
         cont.skipLable = Label("SkipText", cont.skipBtn.transform, "Skip");
         cont.priceLable = cont.continuePrice.gameObject;
         cont.coinsWithBG = Sprite("CoinsWithBackground", cont.transform).gameObject;

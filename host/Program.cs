@@ -88,11 +88,18 @@ public static class Program
             target.SendMessage(message);
             return;
         }
-        ParameterInfo parameter = target.GetComponents<Component>()
+        // The argument takes the type of the first method of that name that it converts to.
+        foreach (MethodInfo method in target.GetComponents<Component>()
             .SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            .Where(m => m.Name == message && m.GetParameters().Length == 1)
-            .Select(m => m.GetParameters()[0]).FirstOrDefault();
-        target.SendMessage(message, parameter == null ? arg : Convert(arg, parameter.ParameterType));
+            .Where(m => m.Name == message && m.GetParameters().Length == 1))
+        {
+            object value;
+            try { value = Convert(arg, method.GetParameters()[0].ParameterType); }
+            catch (Exception) { continue; }
+            target.SendMessage(message, value);
+            return;
+        }
+        target.SendMessage(message, arg);
     }
 
     // A value that the inspector or the missing gameplay would set.
@@ -121,7 +128,7 @@ public static class Program
         }
         if (type == typeof(string) || type == typeof(object)) return value;
         ConstructorInfo fromString = type.GetConstructor(new[] { typeof(string) });
-        if (fromString != null) return fromString.Invoke(new object[] { value });
+        if (fromString != null && !typeof(UnityEngine.Object).IsAssignableFrom(type)) return fromString.Invoke(new object[] { value });
         return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
     }
 
@@ -139,6 +146,10 @@ public static class Program
             o.AppendLine("[" + go.name + "]");
             Widgets(go.transform, o);
         }
+        Playr runner = game.Player;
+        o.AppendLine("world: runner " + runner.transform.position + " " + runner.currentState.Name + ", turning " + runner.TurningDirection
+            + (runner.allowTurnInput ? ", turn allowed" : "") + (runner.IsTrippingEnable ? "" : ", no tripping") + (runner.IsDoingTrickJump() ? ", trick jump" : "")
+            + ", camera " + GameObject.FindGameObjectWithTag("MainCamera").transform.position + ", UI scale " + GameObject.Find("UIRoot").transform.localScale);
         o.Append("sounds:");
         SoundsManager sounds = SoundsManager.Instance;
         foreach (AudioSource source in sounds.GetComponents<AudioSource>().Where(s => s.isPlaying))

@@ -111,6 +111,7 @@ public class MenuManager : MonoBehaviour
     {
         GameManager.Instance.StartRun();
         currentMenuState = MenuStates.HUD;
+        hudRef.SetUtilities();
     }
 
     void OnGUI()
