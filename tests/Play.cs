@@ -9,6 +9,7 @@ using Xunit;
 /// </summary>
 static class Play
 {
+    // Starts with these int prefs saved, as a returning player would.
     public static void Start(params string[] prefs)
     {
         PlayerPrefs.Open(null);
@@ -16,7 +17,12 @@ static class Play
         Program.Start();
     }
 
-    // Runs the commands, one a line; returns what they printed.
+    public static void Run(params string[] prefs)
+    {
+        Start(prefs);
+        Do("send MainMenu PlayGameClicked");
+    }
+
     public static string Do(params string[] commands)
     {
         return string.Concat(commands.Select(c =>
@@ -27,9 +33,14 @@ static class Play
         }));
     }
 
-    public static T Get<T>(string name) where T : Component
+    public static GameObject Find(string name)
     {
-        return Engine.Objects.First(go => go.name == name).GetComponent<T>();
+        return Engine.Objects.First(go => go.name == name);
+    }
+
+    public static T Get<T>(string name)
+    {
+        return Find(name).GetComponent<T>();
     }
 
     public static string Text(string name)
@@ -39,6 +50,11 @@ static class Play
 
     public static bool Active(string name)
     {
-        return Engine.Objects.First(go => go.name == name).activeInHierarchy;
+        return Find(name).activeInHierarchy;
+    }
+
+    public static string[] Sounds()
+    {
+        return SoundsManager.Instance.GetComponents<AudioSource>().Where(s => s.isPlaying).Select(s => s.clip.name).ToArray();
     }
 }
