@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Counts 3, 2, 1 on LableRef a second apart, then calls CountDownFinishedDelegate.
+/// Counts 3, 2, 1 on LableRef a second apart, then hides its object and calls
+/// CountDownFinishedDelegate. It stops when its object is hidden.
 /// </summary>
 public class CountDownScript : MonoBehaviour
 {
@@ -22,15 +23,19 @@ public class CountDownScript : MonoBehaviour
 
     void CountDownTick()
     {
+        if (!gameObject.active)
+            return;
         count--;
         if (count > 0)
         {
             LableRef.text = count.ToString();
             Invoke("CountDownTick", 1f);
         }
-        else if (CountDownFinishedDelegate != null)
+        else
         {
-            CountDownFinishedDelegate();
+            NGUITools.SetActive(gameObject, false);
+            if (CountDownFinishedDelegate != null)
+                CountDownFinishedDelegate();
         }
     }
 }

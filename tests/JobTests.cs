@@ -171,6 +171,7 @@ public class JobTests
         Assert.Equal("3", Play.Text("CountDownText"));
         Play.Do("wait 3.2");
         Assert.False(DataManager.Instance.isGamePaused);
+        Assert.False(Play.Active("CountDown"));
 
         Play.Do("send HUDMenu PauseButtonClicked", "send PauseMenu NewGameClicked");
         Assert.Equal("Restart Game?", Play.Text("PopupTitle"));
@@ -226,7 +227,9 @@ public class JobTests
         Assert.Equal("300", Play.Text("ContinuePrice"));
         Play.Do("send ContinueMenu ContinueClicked");
         Assert.Equal(200, StatsManager.Instance.TotalGoldCoins);
+        Play.Do("wait 3.1");
         Assert.Equal(MenuStates.HUD, MenuManager.Instance.currentMenuState);
+        Assert.Equal("playingGame", GameManager.Instance.currentState.Name);
 
         Play.Do("send DeathTrigger OnTriggerEnter");
         Assert.Equal("600", Play.Text("ContinuePrice"));
