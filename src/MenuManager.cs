@@ -102,8 +102,15 @@ public class MenuManager : MonoBehaviour
         currentMenuState = MenuStates.MainMenu;
     }
 
+    // Back: a screen that the main menu opened (on top of menuStack) returns to the main menu.
     public void ShowPreviousMenu()
     {
+        if (menuStack.Count > 0 && menuStack.Peek() == currentMenuState)
+        {
+            menuStack.Pop();
+            currentMenuState = MenuStates.MainMenu;
+            return;
+        }
         currentMenuState = previousMenuState;
     }
 

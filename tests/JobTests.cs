@@ -75,6 +75,11 @@ public class JobTests
             Assert.False(Play.Active(screens[i, 1]));
         }
 
+        Play.Do("send MainMenu StoreClicked", "send StoreMenu GetMoreCoinsClicked", "send MoreCoinsMenu BackBtnClicked");
+        Assert.Equal(MenuStates.StoreMenu, MenuManager.Instance.currentMenuState);
+        Play.Do("send StoreMenu BackBtnClicked");
+        Assert.Equal(MenuStates.MainMenu, MenuManager.Instance.currentMenuState);
+
         Play.Do("send MainMenu AboutUsClicked");
         Assert.True(Play.Active("AboutUs"));
         Play.Do("send AboutUsBack OnClick");
