@@ -85,6 +85,21 @@ public class GameManager : MonoBehaviour
         }
     }
 
+    // A tutorial cancelled in a tutorial run (the pause menu's New game) goes on as a normal run.
+    void Update()
+    {
+        TutorialManager tutorial = TutorialManager.Instance;
+        if (tutorial != null && tutorial.tutorialCancelled)
+        {
+            tutorial.tutorialCancelled = false;
+            if (currentState.Name == "playingTutorial")
+            {
+                SwitchToNormalGame();
+                DataManager.Instance.ResumeGame();
+            }
+        }
+    }
+
     public void SwitchToNormalGame()
     {
         currentState = new GameState("playingGame");

@@ -434,8 +434,15 @@ public class JobTests
     }
 
     [Fact]
-    public void Job21_SkippingTheTutorialRestoresTheGameAndSavesItDone()
+    public void Job21_SkippingTheTutorialRestoresTheGameAndSavesItDoneAndNewGameCancelsIt()
     {
+        Play.Run();
+        Play.Do("wait 1.5", "send HUDMenu PauseButtonClicked", "send PauseMenu NewGameClicked", "send PopUpMenu YesBtnClicked");
+        Assert.Equal("Rooftops", SegmentsGenerator.Instance.SegmentCategories[0].Name);
+        Assert.Equal("playingGame", GameManager.Instance.currentState.Name);
+        Assert.False(DataManager.Instance.isGamePaused);
+        Assert.True(DataManager.Instance.isTutorialOn);
+
         Play.Run();
         Play.Do("wait 1.5", "send TutorialManager ResetCurrentLesson");
         Assert.Equal("LessonJump", SegmentsGenerator.Instance.CurrentPlayerCategory.Name);
