@@ -206,7 +206,7 @@ public static class GameScene
         main.MoreCoinsButton.normalSprite = main.MoreCoinsButton.hoverSprite = main.MoreCoinsButton.pressedSprite = "MoreCoins";
         main.MoreCoinsButton.gameObject.AddComponent<UISprite>();
         main.moreAppLable = Label("MoreAppLable", main.transform, "More coins");
-        main.MM = Obj("MainMenuMusic", main.transform);
+        main.MM = Obj("MainMenuMusic", root);
         main.MainCameraSceneListner = GameObject.FindGameObjectWithTag("MainCamera");
         main.soundsprite = Add<UIImageButton>("SoundButton", main.transform);
         main.soundsprite.normalSprite = main.soundsprite.hoverSprite = main.soundsprite.pressedSprite = "SoundOff";

@@ -134,6 +134,7 @@ public class GameManager : MonoBehaviour
         tutorialAlreadyRunning = false;
         Player.enablePlayerInput = false;
         DataManager.Instance.isGamePaused = false;
+        SoundsManager.Instance.Init();
         MenuManager.Instance.currentMenuState = MenuStates.MainMenu;
     }
 

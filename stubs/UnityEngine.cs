@@ -236,7 +236,8 @@ namespace UnityEngine
         float startedAt;
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
+        float _volume = 1f;
+        public float volume { get { return _volume; } set { _volume = Math.Clamp(value, 0f, 1f); } }
         public bool playOnAwake = true;
 
         // A clip that does not loop ends after its length.

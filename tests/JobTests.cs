@@ -384,6 +384,9 @@ public class JobTests
         Assert.Contains(Play.Sounds(), s => s.StartsWith("WoodStep"));
         Play.Do("set Player PlayerCharacter shouldCheckAlternateSoundFirst true", "send Player OnEnable", "send SoundsManager PlaySound Trip");
         Assert.Contains("AlternativeTrip", Play.Sounds());
+        Play.Do("send DeathTrigger OnTriggerEnter", "wait 0.1");
+        Assert.DoesNotContain("NinjaRun1", Play.Sounds());
+        Assert.True(Play.Active("MainMenuMusic"));
         SoundsManager.Instance.StopAllSounds();
         Assert.Empty(Play.Sounds());
     }
