@@ -68,6 +68,11 @@ public class MoreCoinMenuScript : Menu , IGSSInAppPurchases
         ConsoliAds.onRewardedVideoAdCompletedEvent += incentivizeUsers;
 	}
 
+	void OnDestroy()
+	{
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= incentivizeUsers;
+	}
+
 
 	void OnGUI()
 	{
@@ -281,7 +286,7 @@ public class MoreCoinMenuScript : Menu , IGSSInAppPurchases
             statmanager.GetComponent<StatsManager>().SaveGoldToPlayerPrefs();
         }
 
-        PlayerPrefs.SetInt("totalCoins", coinBackup);
+        PlayerPrefs.SetInt("totalCoins", statmanager.GetComponent<StatsManager>().TotalGoldCoins);
     }
 
     public void PurchaseFailed(string Id)

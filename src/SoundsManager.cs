@@ -236,8 +236,7 @@ public sealed class SoundsManager : MonoBehaviour
     {
         for (int i = freeSoundSourcesStart; i < allAudioSources.Length; i++)
         {
-            allAudioSources[i].Stop();
-            allAudioSources[i].clip = null;
+            allAudioSources[i].Pause();
         }
     }
 
@@ -245,7 +244,7 @@ public sealed class SoundsManager : MonoBehaviour
     {
         for (int i = freeSoundSourcesStart; i < allAudioSources.Length; i++)
         {
-            allAudioSources[i].Play();
+            allAudioSources[i].UnPause();
         }
     }
 

@@ -125,6 +125,11 @@ public class StatsManager : MonoBehaviour
         GooglePlayCenterWrapper.onSignInSucceededEvent += signinSuccess;
     }
 
+    void OnDestroy()
+    {
+        GooglePlayCenterWrapper.onSignInSucceededEvent -= signinSuccess;
+    }
+
     /// <summary>
     /// Each loader falls back to 0 when its key is absent, so a fresh install starts from zeroed
     /// stats.
@@ -258,6 +263,7 @@ public class StatsManager : MonoBehaviour
         {
             highestScore = 0;
         }
+        Score = highestScore;
     }
 
     public int getValue()

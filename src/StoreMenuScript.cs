@@ -38,7 +38,7 @@ public class StoreMenuScript : Menu
 		NGUITools.SetActive(gameObject, false);
 		
 		MoreCoinsMenuTweener = gameObject.GetComponent<UITweener>();
-		defaultPosition = gameObject.transform.position;
+		defaultPosition = gameObject.transform.localPosition;
 		
 		scrollDefaultPos = scrollMenu.transform.localPosition;
 	}
@@ -68,8 +68,6 @@ public class StoreMenuScript : Menu
 	
 	public override void HideMenu ()
 	{
-		// defaultPosition was read as a world position but is written back as a local position, so
-		// the two only match when the parent has no offset.
 		gameObject.transform.localPosition = defaultPosition;
 		
 		MoreCoinsMenuTweener.Reset();

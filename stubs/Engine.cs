@@ -164,6 +164,9 @@ namespace UnityEngine
         {
             if (obj is GameObject root)
             {
+                // Each woken behaviour hears OnDestroy first, as in Unity.
+                foreach (MonoBehaviour b in Behaviours(root))
+                    if (b.awoken && !b.destroyed) Call(b, "OnDestroy", null);
                 foreach (GameObject go in Tree(root).ToList())
                 {
                     go.destroyed = true;

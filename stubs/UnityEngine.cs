@@ -232,8 +232,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        bool playing;
-        float startedAt;
+        bool playing, paused;
+        float startedAt, pausedAt;
         public AudioClip clip;
         public bool loop;
         float _volume = 1f;
@@ -243,9 +243,26 @@ namespace UnityEngine
         // A clip that does not loop ends after its length.
         public bool isPlaying { get { return playing && clip != null && (loop || Time.time - startedAt < clip.length); } }
 
-        public void Play() { playing = clip != null; startedAt = Time.time; }
-        public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
+        public void Play() { playing = clip != null; startedAt = Time.time; paused = false; }
+        public void Stop() { playing = paused = false; }
+        public void Pause()
+        {
+            if (isPlaying)
+            {
+                paused = true;
+                pausedAt = Time.time;
+            }
+            playing = false;
+        }
+
+        // Goes on from where a Pause left it; a source that was not paused stays as it is.
+        public void UnPause()
+        {
+            if (!paused) return;
+            paused = false;
+            playing = true;
+            startedAt += Time.time - pausedAt;
+        }
         public void PlayOneShot(AudioClip clip, float volumeScale) { Debug.Log("PlayOneShot " + (clip == null ? "null" : clip.name)); }
     }
 

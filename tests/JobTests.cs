@@ -260,6 +260,12 @@ public class JobTests
         Assert.Equal("800", PlayerPrefs.GetString("totalScores"));
         Assert.Equal(800, GooglePlayCenterWrapper.submittedScores[GooglePlayCenterWrapper.leaderboard_kill_board]);
         Assert.Equal(new[] { "YOUR_ACHIEVEMENT_ID_01" }, GooglePlayCenterWrapper.unlockedAchievements);
+
+        // After a restart, the stored best reaches the next threshold even when this game does not beat it.
+        PlayerPrefs.SetInt("highScore", 7000);
+        Program.Start();
+        Play.Do("send MainMenu AchievmentsClicked", "send MainMenu PlayGameClicked", "send DeathTrigger OnTriggerEnter");
+        Assert.Equal(new[] { "YOUR_ACHIEVEMENT_ID_02" }, GooglePlayCenterWrapper.unlockedAchievements);
     }
 
     [Fact]
@@ -315,6 +321,16 @@ public class JobTests
         Assert.True(Play.Active("SmallOk"));
         Play.Do("send PopUpMenu OkBtnClicked", "send StoreMenu GetMoreCoinsClicked");
         Assert.Equal(MenuStates.MoreCoins, MenuManager.Instance.currentMenuState);
+
+        // Under a UI root that is not at the origin, the store goes back to its own place when hidden.
+        Engine.Clear();
+        Engine.Load(() =>
+        {
+            GameScene.Build();
+            Play.Find("UIRoot").transform.localPosition = new Vector3(0, 40, 0);
+        });
+        Play.Do("send MainMenu StoreClicked", "send StoreMenu BackBtnClicked");
+        Assert.Equal(Vector3.zero, Play.Find("StoreMenu").transform.localPosition);
     }
 
     [Fact]
@@ -334,6 +350,15 @@ public class JobTests
         Play.Do("send MoreCoinsMenu CoinsPackage2Clicked");
         Assert.Equal(10300, DataManager.Instance.GetTotalCoins());
         Assert.Equal("10,300", Play.Text("MoreCoinsTotal"));
+        Program.Start();
+        Assert.Equal(10300, DataManager.Instance.GetTotalCoins());
+
+        // A menu destroyed and made again rewards a video once.
+        Play.Do("send MainMenu MoreCoinsClicked");
+        Object.Instantiate(Play.Find("MoreCoinsMenu"));
+        Object.Destroy(Play.Find("MoreCoinsMenu"));
+        Play.Do("send MoreCoinsMenu(Clone) WatchVedioClicked");
+        Assert.Equal(10500, DataManager.Instance.GetTotalCoins());
     }
 
     [Fact]
@@ -383,6 +408,10 @@ public class JobTests
         Play.Do("send SoundsManager PlayFootStepSound WoodFootSteps");
         Assert.Contains(Play.Sounds(), s => s.StartsWith("WoodStep"));
         Play.Do("set Player PlayerCharacter shouldCheckAlternateSoundFirst true", "send Player OnEnable", "send SoundsManager PlaySound Trip");
+        Assert.Contains("AlternativeTrip", Play.Sounds());
+        Play.Do("send SoundsManager PauseAllSoundEffects");
+        Assert.DoesNotContain("AlternativeTrip", Play.Sounds());
+        Play.Do("send SoundsManager UnpauseAllSoundEffects");
         Assert.Contains("AlternativeTrip", Play.Sounds());
         Play.Do("send DeathTrigger OnTriggerEnter", "wait 0.1");
         Assert.DoesNotContain("NinjaRun1", Play.Sounds());
