@@ -95,8 +95,7 @@ public class HUDMenuScript : Menu {
         tutorialFlyingMsgTween = tutorialFlyingMsg.gameObject.GetComponent<UITweener>();
         defaultPosition = gameObject.transform.position;
 
-        // The handler is added here and never removed in the shown code, so a destroyed HUD would
-        // still be referenced by the event.
+        // The handler is added here and removed in OnDestroy.
         FingerGestures.OnTap += FingerGestures_OnTap; 
 
         // One dust object is created once and reused. ShowMenu re-parents it to the current player
@@ -114,6 +113,11 @@ public class HUDMenuScript : Menu {
         {
             OnDoubleTap(fingerPos);
         }
+    }
+
+    void OnDestroy()
+    {
+        FingerGestures.OnTap -= FingerGestures_OnTap;
     }
 
 
@@ -504,8 +508,7 @@ public class HUDMenuScript : Menu {
         if (DataManager.Instance.isTutorialOn)
         {
             ShowTutoiralMsg(textToShow);
-            // Unlike the skip variant, earlier hide timers are not cancelled, so an older timer
-            // can hide this message early.
+            CancelInvoke("DisableTutorialMsg");
             Invoke("DisableTutorialMsg", timeToShow);
         }
     }

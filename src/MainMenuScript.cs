@@ -165,7 +165,7 @@ public class MainMenuScript : Menu
             DataManager.Instance.Play_ButtonClickSound();
             MenuManager.Instance.currentMenuState = MenuStates.StatsMenu;
 
-            MM.SetActive(true);
+            MainMenuMusic();
         }
     }
     private void StoreClicked()
@@ -177,7 +177,7 @@ public class MainMenuScript : Menu
             MenuManager.Instance.menuStack.Push(MenuStates.StoreMenu);
             MenuManager.Instance.currentMenuState = MenuStates.StoreMenu;
 
-            MM.SetActive(true);
+            MainMenuMusic();
         }
     }
 
