@@ -6,7 +6,7 @@ using System;
 /// </summary>
 public class ObjectivesCompletedMenuScript : Menu
 {
-    UITweener MoreCoinsMenuTweener;
+    UITweener ObjectivesCompletedMenuTweener;
     bool isOpen = false;
 
     public UITweener[] AllMenuButtons;
@@ -79,7 +79,7 @@ public class ObjectivesCompletedMenuScript : Menu
         scrollMenu.SetValue(1.0f);
         
         NGUITools.SetActive(this.gameObject, false);
-        MoreCoinsMenuTweener = this.gameObject.GetComponent<UITweener>();
+        ObjectivesCompletedMenuTweener = this.gameObject.GetComponent<UITweener>();
 
         defaultPosition = this.gameObject.transform.position;
     }
@@ -87,10 +87,10 @@ public class ObjectivesCompletedMenuScript : Menu
 	public override void ShowMenu()
 	{
         isActive = true;
-        MoreCoinsMenuTweener.Toggle();
+        ObjectivesCompletedMenuTweener.Toggle();
 		
 		isOpen = true;
-        MoreCoinsMenuTweener.Play(isOpen);
+        ObjectivesCompletedMenuTweener.Play(isOpen);
 		
         NGUITools.SetActive(this.gameObject, true);
 
@@ -107,7 +107,7 @@ public class ObjectivesCompletedMenuScript : Menu
     public override void HideMenu()
     {
         isActive = false;
-        MoreCoinsMenuTweener.Reset();
+        ObjectivesCompletedMenuTweener.Reset();
 
         foreach (UITweener temp in AllMenuButtons)
         {

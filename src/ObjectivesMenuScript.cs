@@ -6,7 +6,7 @@ using System;
 /// </summary>
 public class ObjectivesMenuScript : Menu
 {
-    UITweener MoreCoinsMenuTweener;
+    UITweener ObjectivesMenuTweener;
     bool isOpen = false;
 
     public UITweener[] AllMenuButtons;
@@ -49,7 +49,7 @@ public class ObjectivesMenuScript : Menu
             MenuManager.Instance.AddMenu(ID, this);
         }
 
-        MoreCoinsMenuTweener = this.gameObject.GetComponent<UITweener>();
+        ObjectivesMenuTweener = this.gameObject.GetComponent<UITweener>();
 
         defaultPosition = this.gameObject.transform.position;
 
@@ -98,10 +98,10 @@ public class ObjectivesMenuScript : Menu
 	public override void ShowMenu()
 	{
         isActive = true;
-        MoreCoinsMenuTweener.Toggle();
+        ObjectivesMenuTweener.Toggle();
 		
 		isOpen = true;
-        MoreCoinsMenuTweener.Play(isOpen);
+        ObjectivesMenuTweener.Play(isOpen);
 		
         NGUITools.SetActive(this.gameObject, true);
 
@@ -123,7 +123,7 @@ public class ObjectivesMenuScript : Menu
     public override void HideMenu()
     {
         isActive = false;
-        MoreCoinsMenuTweener.Reset();
+        ObjectivesMenuTweener.Reset();
 
         foreach (UITweener temp in AllMenuButtons)
         {

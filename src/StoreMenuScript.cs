@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class StoreMenuScript : Menu 
 {
-	private UITweener MoreCoinsMenuTweener;
+	private UITweener StoreMenuTweener;
 	private bool isOpen;
 	public UITweener[] AllMenuButtons;
 	private Vector3 defaultPosition;
@@ -37,7 +37,7 @@ public class StoreMenuScript : Menu
 		// back there.
 		NGUITools.SetActive(gameObject, false);
 		
-		MoreCoinsMenuTweener = gameObject.GetComponent<UITweener>();
+		StoreMenuTweener = gameObject.GetComponent<UITweener>();
 		defaultPosition = gameObject.transform.localPosition;
 		
 		scrollDefaultPos = scrollMenu.transform.localPosition;
@@ -47,10 +47,10 @@ public class StoreMenuScript : Menu
 	public override void ShowMenu ()
 	{
 		// Toggle flips the tweener direction before Play(true) runs it forward again on each open.
-		MoreCoinsMenuTweener.Toggle();
+		StoreMenuTweener.Toggle();
 		
 		isOpen = true;
-		MoreCoinsMenuTweener.Play (isOpen);
+		StoreMenuTweener.Play (isOpen);
 		NGUITools.SetActive(gameObject, true);		
 		
 		// Buttons stay hidden until the open tween finishes; TweenFinished re-enables and plays
@@ -70,7 +70,7 @@ public class StoreMenuScript : Menu
 	{
 		gameObject.transform.localPosition = defaultPosition;
 		
-		MoreCoinsMenuTweener.Reset();
+		StoreMenuTweener.Reset();
 		foreach (UITweener UIT in AllMenuButtons)
 		{
 			UIT.Reset();	
