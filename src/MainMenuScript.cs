@@ -74,18 +74,18 @@ public class MainMenuScript : Menu
         ConsoliGSSUtills.hideBanner();
 
 		// this code displays a dialog box once in 5 launches
-		int rateCont = PlayerPrefs.GetInt ("RateUs", 0);
-		Debug.Log ("ratecont**********" + rateCont);
+		int rateUsCount = PlayerPrefs.GetInt ("RateUs", 0);
+		Debug.Log ("ratecont**********" + rateUsCount);
 
 		// The counter goes up on every start. The dialog appears when it reaches 5, 10, 15 and so
 		// on.
-		rateCont = rateCont+1;
+		rateUsCount = rateUsCount+1;
 
-		if ((rateCont % 5) == 0) {
+		if ((rateUsCount % 5) == 0) {
 			rateUsDialog.SetActive(true);
 		}
 
-		PlayerPrefs.SetInt ("RateUs", rateCont);
+		PlayerPrefs.SetInt ("RateUs", rateUsCount);
 
 		if(PlayerPrefs.GetInt("Ads", 0)==1)
 		{

@@ -85,10 +85,10 @@ public class MoreCoinMenuScript : Menu , IGSSInAppPurchases
 
         if(DataManager.Instance.packagesPricesData!=null)
         {
-            int temp;
+            int packageCount;
             if (DataManager.Instance.packagesPricesData.Length < PackagesPriceLable.Length)
             {
-                temp = DataManager.Instance.packagesPricesData.Length;
+                packageCount = DataManager.Instance.packagesPricesData.Length;
 
                 for (int i = 0; i < PackagesPriceLable.Length; i++)
                 {
@@ -96,9 +96,9 @@ public class MoreCoinMenuScript : Menu , IGSSInAppPurchases
                 }
             }
             else
-                temp = PackagesPriceLable.Length;
+                packageCount = PackagesPriceLable.Length;
 
-            for (int i = 0; i < temp; i++)
+            for (int i = 0; i < packageCount; i++)
             {
                 if (DataManager.Instance.packagesPricesData[i] != null)
                 {
@@ -137,9 +137,9 @@ public class MoreCoinMenuScript : Menu , IGSSInAppPurchases
         this.gameObject.transform.position = defaultPosition;
         MoreCoinsMenuTweener.Reset();
 
-        foreach (UITweener temp in AllMenuButtons)
+        foreach (UITweener button in AllMenuButtons)
         {
-            temp.Reset();
+            button.Reset();
         }
 
         NGUITools.SetActive(this.gameObject, false);
@@ -149,11 +149,11 @@ public class MoreCoinMenuScript : Menu , IGSSInAppPurchases
     {
         if (isOpen)
         {
-            foreach (UITweener temp in AllMenuButtons)
+            foreach (UITweener button in AllMenuButtons)
             {
-                temp.gameObject.SetActiveRecursively(true);
-                temp.enabled = true;
-                temp.Play(true);
+                button.gameObject.SetActiveRecursively(true);
+                button.enabled = true;
+                button.Play(true);
             }
         }
     }

@@ -46,11 +46,11 @@ public class ObjectivesCompletedMenuScript : Menu
             MenuManager.Instance.AddMenu(ID, this);
         }
 
-        AchievementMgr[] recentAchievments;
+        AchievementMgr[] objectives;
 
-        recentAchievments = DataManager.Instance.GetObjectivesArray();
+        objectives = DataManager.Instance.GetObjectivesArray();
 
-        for (int i = 0; i < recentAchievments.Length; i++)
+        for (int i = 0; i < objectives.Length; i++)
         {
             tempGameObject = Instantiate(objectivePrefab, Vector3.zero, Quaternion.identity) as GameObject;
             tempObjective = tempGameObject.GetComponent<ConditionBasedObjectEnablerScript>();
@@ -94,9 +94,9 @@ public class ObjectivesCompletedMenuScript : Menu
 		
         NGUITools.SetActive(this.gameObject, true);
 
-		foreach ( UITweener temp in AllMenuButtons)
+		foreach ( UITweener button in AllMenuButtons)
 		{
-			temp.gameObject.SetActiveRecursively(false);
+			button.gameObject.SetActiveRecursively(false);
 		}
 
         SetAllValues();
@@ -109,9 +109,9 @@ public class ObjectivesCompletedMenuScript : Menu
         isActive = false;
         ObjectivesCompletedMenuTweener.Reset();
 
-        foreach (UITweener temp in AllMenuButtons)
+        foreach (UITweener button in AllMenuButtons)
         {
-            temp.Reset();
+            button.Reset();
         }
 
         NGUITools.SetActive(this.gameObject, false);
@@ -140,11 +140,11 @@ public class ObjectivesCompletedMenuScript : Menu
     {
         if (isOpen)
         {
-            foreach (UITweener temp in AllMenuButtons)
+            foreach (UITweener button in AllMenuButtons)
             {
-                temp.gameObject.SetActiveRecursively(true);
-                temp.enabled = true;
-                temp.Play(true);
+                button.gameObject.SetActiveRecursively(true);
+                button.enabled = true;
+                button.Play(true);
             }
         }
     }

@@ -53,13 +53,13 @@ public class ObjectivesMenuScript : Menu
 
         defaultPosition = this.gameObject.transform.position;
 
-		AchievementMgr[] recentAchievments;
+		AchievementMgr[] objectives;
         
-        recentAchievments = DataManager.Instance.GetObjectivesArray();
+        objectives = DataManager.Instance.GetObjectivesArray();
 
-        AllObjectives = new ConditionBasedObjectEnablerScript[recentAchievments.Length];
+        AllObjectives = new ConditionBasedObjectEnablerScript[objectives.Length];
 
-        for (int i = 0; i < recentAchievments.Length; i++)
+        for (int i = 0; i < objectives.Length; i++)
         {
             tempGameObject = Instantiate(objectivePrefab, Vector3.zero, Quaternion.identity) as GameObject;
             tempObjective = tempGameObject.GetComponent<ConditionBasedObjectEnablerScript>();
@@ -71,7 +71,7 @@ public class ObjectivesMenuScript : Menu
             }
             else
                 tempObjective.gameObject.name = "Objective" + i;
-            tempObjective.SetValue(recentAchievments[i].Earned, string.Empty, recentAchievments[i].Description);
+            tempObjective.SetValue(objectives[i].Earned, string.Empty, objectives[i].Description);
             tempObjective.transform.parent = objectiveParent.gameObject.transform;
 
             tempPanel.draggablePanel = scrollMenu;
@@ -105,9 +105,9 @@ public class ObjectivesMenuScript : Menu
 		
         NGUITools.SetActive(this.gameObject, true);
 
-		foreach (UITweener temp in AllMenuButtons)
+		foreach (UITweener button in AllMenuButtons)
 		{
-			temp.gameObject.SetActiveRecursively(false);
+			button.gameObject.SetActiveRecursively(false);
 		}
 
         DataManager.Instance.Play_MenuOpenSound();
@@ -125,9 +125,9 @@ public class ObjectivesMenuScript : Menu
         isActive = false;
         ObjectivesMenuTweener.Reset();
 
-        foreach (UITweener temp in AllMenuButtons)
+        foreach (UITweener button in AllMenuButtons)
         {
-            temp.Reset();
+            button.Reset();
         }
 
         NGUITools.SetActive(this.gameObject, false);
@@ -137,11 +137,11 @@ public class ObjectivesMenuScript : Menu
     {
         if (isOpen)
         {
-            foreach (UITweener temp in AllMenuButtons)
+            foreach (UITweener button in AllMenuButtons)
             {
-                temp.gameObject.SetActiveRecursively(true);
-                temp.enabled = true;
-                temp.Play(true);
+                button.gameObject.SetActiveRecursively(true);
+                button.enabled = true;
+                button.Play(true);
             }
         }
     }

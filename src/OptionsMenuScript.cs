@@ -60,9 +60,9 @@ public class OptionsMenuScript : Menu
         NGUITools.SetActive(this.gameObject, true);
 
         //Deactivate all buttons untill the menu is completely opened.
-        foreach (UITweener temp in AllMenuButtons)
+        foreach (UITweener button in AllMenuButtons)
 		{
-            temp.gameObject.SetActiveRecursively(false);
+            button.gameObject.SetActiveRecursively(false);
 		}
 
         SetAllValues();
@@ -85,9 +85,9 @@ public class OptionsMenuScript : Menu
         this.gameObject.transform.position = defaultPosition;
         OptionsMenuTweener.Reset();
         //Reset All Tweeners
-        foreach (UITweener temp in AllMenuButtons)
+        foreach (UITweener button in AllMenuButtons)
         {
-            temp.Reset();
+            button.Reset();
         }
 
         DataManager.Instance.CheckIfPlayerCancledTutorial();
@@ -108,11 +108,11 @@ public class OptionsMenuScript : Menu
 	{
 		if (isOpen )
 		{
-			foreach ( UITweener temp in AllMenuButtons)
+			foreach ( UITweener button in AllMenuButtons)
 			{
-				temp.gameObject.SetActiveRecursively(true);
-                temp.enabled = true;
-                temp.Play(true);
+				button.gameObject.SetActiveRecursively(true);
+                button.enabled = true;
+                button.Play(true);
 			}
 		}
 	}

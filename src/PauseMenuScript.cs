@@ -58,9 +58,9 @@ public class PauseMenuScript : Menu
 		
         NGUITools.SetActive(this.gameObject, true);
 
-		foreach ( UITweener temp in AllMenuButtons)
+		foreach ( UITweener button in AllMenuButtons)
 		{
-			temp.gameObject.SetActiveRecursively(false);
+			button.gameObject.SetActiveRecursively(false);
 		}
 
         SoundsManager.Instance.StopSound(SoundsManager.LevelSoundsEnum.CountDown);
@@ -72,9 +72,9 @@ public class PauseMenuScript : Menu
         this.gameObject.transform.position = defaultPosition;
         PauseMenuTweener.Reset();
 		
-		foreach ( UITweener temp in AllMenuButtons)
+		foreach ( UITweener button in AllMenuButtons)
 		{
-            temp.Reset();
+            button.Reset();
         }
 
         NGUITools.SetActive(this.gameObject, false);
@@ -94,11 +94,11 @@ public class PauseMenuScript : Menu
 	{
 		if (isOpen )
 		{
-			foreach ( UITweener temp in AllMenuButtons)
+			foreach ( UITweener button in AllMenuButtons)
 			{
-				temp.gameObject.SetActiveRecursively(true);
-                temp.enabled = true;
-                temp.Play(true);
+				button.gameObject.SetActiveRecursively(true);
+                button.enabled = true;
+                button.Play(true);
 			}
 		}
 	}

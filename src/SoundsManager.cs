@@ -45,7 +45,7 @@ public sealed class SoundsManager : MonoBehaviour
     /// Source layout: 0 and 1 are the two music channels used for crossfading, 2 to 4 rotate for
     /// menu effects, and 5 upward are the free pool for in-game effects.
     /// </summary>
-    int menuSoundSourcesCount = 2;
+    int menuSoundSourceIndex = 2;
     /// <summary>
     /// numberOfAudioSources must exceed this for any in-game effect to play.
     /// </summary>
@@ -399,16 +399,16 @@ public sealed class SoundsManager : MonoBehaviour
     {
         // Menu sounds rotate through sources 2, 3 and 4, so a fourth click within a short clip
         // cuts off the first.
-        allAudioSources[menuSoundSourcesCount].clip = GetSoundClipFromID(soundID);
-        allAudioSources[menuSoundSourcesCount].loop = false;
-        allAudioSources[menuSoundSourcesCount].volume = menuSoundVolume;
-        allAudioSources[menuSoundSourcesCount].Play();
+        allAudioSources[menuSoundSourceIndex].clip = GetSoundClipFromID(soundID);
+        allAudioSources[menuSoundSourceIndex].loop = false;
+        allAudioSources[menuSoundSourceIndex].volume = menuSoundVolume;
+        allAudioSources[menuSoundSourceIndex].Play();
 
-        menuSoundSourcesCount++;
+        menuSoundSourceIndex++;
 
-        if (menuSoundSourcesCount == freeSoundSourcesStart)
+        if (menuSoundSourceIndex == freeSoundSourcesStart)
         {
-            menuSoundSourcesCount = 2;
+            menuSoundSourceIndex = 2;
         }
     }
 

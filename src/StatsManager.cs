@@ -109,11 +109,11 @@ public class StatsManager : MonoBehaviour
     /// Achievement flags live in PlayerPrefs under the achievement ID itself: 0 means not yet sent,
     /// 1 means sent.
     /// </summary>
-    private int getAchieventValue(string ach_name)
+    private int getAchievementValue(string ach_name)
     {
         return PlayerPrefs.GetInt(ach_name, 0);
     }
-    private void setAchieventValue(string ach_name)
+    private void setAchievementValue(string ach_name)
     {
         PlayerPrefs.SetInt(ach_name, 1);
         PlayerPrefs.Save();
@@ -288,113 +288,113 @@ public class StatsManager : MonoBehaviour
             // At most one achievement is unlocked per save because of the else-if chain; the first
             // one is granted on the first signed-in save, and each later save can unlock one more
             // threshold, e.g. a best of 7000 needs three saves for IDs 01, 02 and 03.
-            if(getAchieventValue("YOUR_ACHIEVEMENT_ID_01")==0)
+            if(getAchievementValue("YOUR_ACHIEVEMENT_ID_01")==0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_01");
                 Debug.Log("achievment1**********");
-                setAchieventValue("YOUR_ACHIEVEMENT_ID_01");
+                setAchievementValue("YOUR_ACHIEVEMENT_ID_01");
             }
-            else if (Score > 3000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_02") == 0)
+            else if (Score > 3000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_02") == 0)
             {
                 Debug.Log("achievment1**********");
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_02");
-                setAchieventValue("YOUR_ACHIEVEMENT_ID_02");
+                setAchievementValue("YOUR_ACHIEVEMENT_ID_02");
             }
 
-            else if (Score > 6000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_03") == 0)
+            else if (Score > 6000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_03") == 0)
             {
                 Debug.Log("achievment2**********");
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_03");
-                setAchieventValue("YOUR_ACHIEVEMENT_ID_03");
+                setAchievementValue("YOUR_ACHIEVEMENT_ID_03");
             }
 
-            else if (Score > 10000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_04") == 0)
+            else if (Score > 10000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_04") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_04");
                 Debug.Log("achievment1**********");
-                setAchieventValue("YOUR_ACHIEVEMENT_ID_04");
+                setAchievementValue("YOUR_ACHIEVEMENT_ID_04");
             }
-            else if (Score > 15000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_05") == 0)
+            else if (Score > 15000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_05") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_05");
                 Debug.Log("achievment1**********");
-                setAchieventValue("YOUR_ACHIEVEMENT_ID_05");
+                setAchievementValue("YOUR_ACHIEVEMENT_ID_05");
             }
-            else if (Score > 25000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_06") == 0)
+            else if (Score > 25000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_06") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_06");
-                setAchieventValue("YOUR_ACHIEVEMENT_ID_06");
+                setAchievementValue("YOUR_ACHIEVEMENT_ID_06");
             }
-            else if (Score > 40000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_07") == 0)
+            else if (Score > 40000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_07") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_07");
-                  setAchieventValue("YOUR_ACHIEVEMENT_ID_07");
+                  setAchievementValue("YOUR_ACHIEVEMENT_ID_07");
             }
-            else if (Score > 60000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_08") == 0)
+            else if (Score > 60000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_08") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_08");
-               setAchieventValue("YOUR_ACHIEVEMENT_ID_08");
+               setAchievementValue("YOUR_ACHIEVEMENT_ID_08");
             }
-            else if (Score > 80000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_09") == 0)
+            else if (Score > 80000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_09") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_09");
-                 setAchieventValue("YOUR_ACHIEVEMENT_ID_09");
+                 setAchievementValue("YOUR_ACHIEVEMENT_ID_09");
             }
-            else if (Score > 100000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_10") == 0)
+            else if (Score > 100000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_10") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_10");
-                 setAchieventValue("YOUR_ACHIEVEMENT_ID_10");
+                 setAchievementValue("YOUR_ACHIEVEMENT_ID_10");
             }
-            else if (Score > 120000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_11") == 0)
+            else if (Score > 120000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_11") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_11");
-                setAchieventValue("YOUR_ACHIEVEMENT_ID_11");
+                setAchievementValue("YOUR_ACHIEVEMENT_ID_11");
             }
-            else if (Score > 130000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_12") == 0)
+            else if (Score > 130000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_12") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_12");
-               setAchieventValue("YOUR_ACHIEVEMENT_ID_12");
+               setAchievementValue("YOUR_ACHIEVEMENT_ID_12");
             }
-            else if (Score > 150000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_13") == 0)
+            else if (Score > 150000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_13") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_13");
-                 setAchieventValue("YOUR_ACHIEVEMENT_ID_13");
+                 setAchievementValue("YOUR_ACHIEVEMENT_ID_13");
             }
-            else if (Score > 160000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_14") == 0)
+            else if (Score > 160000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_14") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_14");
-               setAchieventValue("YOUR_ACHIEVEMENT_ID_14");
+               setAchievementValue("YOUR_ACHIEVEMENT_ID_14");
             }
-            else if (Score > 180000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_15") == 0)
+            else if (Score > 180000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_15") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_15");
-               setAchieventValue("YOUR_ACHIEVEMENT_ID_15");
+               setAchievementValue("YOUR_ACHIEVEMENT_ID_15");
             }
-            else if (Score > 200000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_16") == 0)
+            else if (Score > 200000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_16") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_16");
-                setAchieventValue("YOUR_ACHIEVEMENT_ID_16");
+                setAchievementValue("YOUR_ACHIEVEMENT_ID_16");
             }
-            else if (Score > 210000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_17") == 0)
+            else if (Score > 210000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_17") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_17");
-                setAchieventValue("YOUR_ACHIEVEMENT_ID_17");
+                setAchievementValue("YOUR_ACHIEVEMENT_ID_17");
             }
-            else if (Score > 220000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_18") == 0)
+            else if (Score > 220000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_18") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_18");
-               setAchieventValue("YOUR_ACHIEVEMENT_ID_18");
+               setAchievementValue("YOUR_ACHIEVEMENT_ID_18");
             }
-            else if (Score > 230000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_19") == 0)
+            else if (Score > 230000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_19") == 0)
             {
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_19");
-                 setAchieventValue("YOUR_ACHIEVEMENT_ID_19");
+                 setAchievementValue("YOUR_ACHIEVEMENT_ID_19");
             }
-            else if (Score > 250000 && getAchieventValue("YOUR_ACHIEVEMENT_ID_20") == 0)
+            else if (Score > 250000 && getAchievementValue("YOUR_ACHIEVEMENT_ID_20") == 0)
             {
                 
                 GooglePlayCenterWrapper.unlockAchievement("YOUR_ACHIEVEMENT_ID_20");
-                setAchieventValue("YOUR_ACHIEVEMENT_ID_20");
+                setAchievementValue("YOUR_ACHIEVEMENT_ID_20");
             }
 
             

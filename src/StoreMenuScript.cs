@@ -55,9 +55,9 @@ public class StoreMenuScript : Menu
 		
 		// Buttons stay hidden until the open tween finishes; TweenFinished re-enables and plays
 		// them.
-		foreach (UITweener UIT in AllMenuButtons)
+		foreach (UITweener button in AllMenuButtons)
 		{
-			UIT.gameObject.SetActiveRecursively(false);
+			button.gameObject.SetActiveRecursively(false);
 		}
 		
 		ResetPositions();
@@ -71,9 +71,9 @@ public class StoreMenuScript : Menu
 		gameObject.transform.localPosition = defaultPosition;
 		
 		StoreMenuTweener.Reset();
-		foreach (UITweener UIT in AllMenuButtons)
+		foreach (UITweener button in AllMenuButtons)
 		{
-			UIT.Reset();	
+			button.Reset();	
 		}
 		
 		NGUITools.SetActive (gameObject, false);
@@ -136,12 +136,12 @@ public class StoreMenuScript : Menu
 	{
 		if (isOpen)
 		{
-			foreach (UITweener UIT in AllMenuButtons)
+			foreach (UITweener button in AllMenuButtons)
 			{
-				UIT.gameObject.SetActiveRecursively(true);
-				UIT.enabled = true;
+				button.gameObject.SetActiveRecursively(true);
+				button.enabled = true;
 				
-				UIT.Play (true);
+				button.Play (true);
 			}		
 			
 			ResetPositions();
