@@ -262,12 +262,12 @@ public class HUDMenuScript : Menu {
 
     public void SetUtilities()
     {
-        utilityTempStatusBool = (DataManager.Instance.GetUtilityData(UtilitiesTypes.NinjaDash).purchasedCount > 0 ? true : false);
+        utilityTempStatusBool = DataManager.Instance.GetUtilityData(UtilitiesTypes.NinjaDash).purchasedCount > 0;
         NGUITools.SetActive(boostSprite.gameObject, utilityTempStatusBool);
 
         boostWasTrue = utilityTempStatusBool;
 
-        utilityTempStatusBool = (DataManager.Instance.GetUtilityData(UtilitiesTypes.NinjaSprint).purchasedCount > 0 ? true : false);
+        utilityTempStatusBool = DataManager.Instance.GetUtilityData(UtilitiesTypes.NinjaSprint).purchasedCount > 0;
         NGUITools.SetActive(megaBoostSprite.gameObject, utilityTempStatusBool);
 
         // With both boosts owned they sit side by side at x = -100 and x = 100; with one or none,
@@ -347,8 +347,7 @@ public class HUDMenuScript : Menu {
     }
     public bool CheckWings()
     {
-        utilityTempStatusBool = (DataManager.Instance.GetUtilityData(UtilitiesTypes.SmokeAndMirrors).purchasedCount > 0 ? true : false);
-        return utilityTempStatusBool;
+        return DataManager.Instance.GetUtilityData(UtilitiesTypes.SmokeAndMirrors).purchasedCount > 0;
     }
     public void disableWings()
     {

@@ -119,10 +119,6 @@ public class ObjectivesCompletedMenuScript : Menu
 
     void SetAllValues()
     {
-        AchievementMgr[] recentAchievments = DataManager.Instance.GetRecentAchievments();
-        
-        AchievementMgr currentObjective = DataManager.Instance.GetNextAchievement();
-
         multipler.SetValue(DataManager.Instance.GetMultiplier().ToString());
         
         scrollMenu.transform.localPosition = new Vector3(0, 125, 0);

@@ -97,8 +97,8 @@ public class OptionsMenuScript : Menu
 
     private void SetAllValues()
     {
-        musicVolumnBar.SetValue((object)DataManager.Instance.MusicValue);
-        soundVolumnBar.SetValue((object)DataManager.Instance.SoundValue);
+        musicVolumnBar.SetValue(DataManager.Instance.MusicValue);
+        soundVolumnBar.SetValue(DataManager.Instance.SoundValue);
 
         tutorialScroll.SetValue(DataManager.Instance.isTutorialOn);
         friendsMarkerScroll.SetValue(DataManager.Instance.isFriendMarkerOn);

@@ -86,8 +86,6 @@ public class PauseMenuScript : Menu
         thisRunDistance.SetValue(string.Format("{0:#,###0}", DataManager.Instance.thisRunDistance) + "m");
         thisRunCoins.SetValue(string.Format("{0:#,###0}", DataManager.Instance.thisRunCoins));
         multiplyer.SetValue(DataManager.Instance.GetMultiplier().ToString() + "x");
-
-        AchievementMgr nextObjective = DataManager.Instance.GetNextAchievement();
 	}
 
     void TweenFinished()
