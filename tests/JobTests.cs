@@ -4,12 +4,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of JOBS.md, played through the host's scene and commands.
+/// One test for each thing a player or the game starts, played through the host's scene and commands.
 /// </summary>
 public class JobTests
 {
     [Fact]
-    public void Job01_StartShowsTheMainMenuWithMusicByPrefAndRateUsEveryFifthStart()
+    public void StartShowsTheMainMenuWithMusicByPrefAndRateUsEveryFifthStart()
     {
         Play.Start("RateUs", "4", "Audio", "1");
         Play.Do("wait 0.5");
@@ -28,7 +28,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_SoundSwitchFlipsAudioMusicListenerAndSprites()
+    public void SoundSwitchFlipsAudioMusicListenerAndSprites()
     {
         Play.Start();
         Play.Do("send MainMenu OptionsClicked");
@@ -46,7 +46,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_PlayWithTutorialWaitsForLoadingThenStartsTheTutorialRun()
+    public void PlayWithTutorialWaitsForLoadingThenStartsTheTutorialRun()
     {
         Play.Run();
         Assert.Equal(MenuStates.MainMenu, MenuManager.Instance.currentMenuState);
@@ -61,7 +61,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_MainMenuScreensOpenAndBackReturns()
+    public void MainMenuScreensOpenAndBackReturns()
     {
         Play.Start();
         string[,] screens = { { "StoreClicked", "StoreMenu" }, { "MoreCoinsClicked", "MoreCoinsMenu" }, { "StatsClicked", "StatsMenu" } };
@@ -87,7 +87,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_AchievementsSignInRemoveAdsNeedsPaymentEscapeShowsExitAd()
+    public void AchievementsSignInRemoveAdsNeedsPaymentEscapeShowsExitAd()
     {
         Play.Start();
         Play.Do("send MainMenu AchievmentsClicked");
@@ -108,7 +108,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_LoadingScreenCyclesDotsShowsVersionAndCompletesOnce()
+    public void LoadingScreenCyclesDotsShowsVersionAndCompletesOnce()
     {
         Engine.Clear();
         PlayerPrefs.Open(null);
@@ -135,7 +135,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_HudShowsRunValuesBoostsAndWings()
+    public void HudShowsRunValuesBoostsAndWings()
     {
         Play.Run("tutorialOn", "0", "utility0", "2", "utility1", "1", "utility2", "1");
         Play.Do("wait 1");
@@ -163,7 +163,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_PauseShowsTheRunResumesAfterCountdownAndLeavesThroughThePopup()
+    public void PauseShowsTheRunResumesAfterCountdownAndLeavesThroughThePopup()
     {
         Play.Run("tutorialOn", "0");
         Play.Do("set DataManager DataManager thisRunScore 1234", "set Player Playr distanceTravelled 321",
@@ -190,7 +190,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_PopupShowsItsSizeAndButtonsAndCallsItsHandlers()
+    public void PopupShowsItsSizeAndButtonsAndCallsItsHandlers()
     {
         Play.Start();
         PopUpMenuScript popup = MenuManager.Instance.popupRef;
@@ -216,7 +216,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_DeathsEndTheRunThenAFreeThenAPaidContinue()
+    public void DeathsEndTheRunThenAFreeThenAPaidContinue()
     {
         Play.Run("tutorialOn", "0", "deathCounter", "2", "totalCoins", "500");
         Play.Do("send DeathTrigger OnTriggerEnter");
@@ -244,7 +244,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_EndOfRunRecordsAndSavesStatsAndSendsTheScoreWhenSignedIn()
+    public void EndOfRunRecordsAndSavesStatsAndSendsTheScoreWhenSignedIn()
     {
         Play.Start("tutorialOn", "0", "highScore", "500");
         Play.Do("send MainMenu AchievmentsClicked", "send MainMenu PlayGameClicked", "set DataManager DataManager thisRunScore 800",
@@ -269,7 +269,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_StatsScreenShowsTheSavedFigures()
+    public void StatsScreenShowsTheSavedFigures()
     {
         Play.Start("highScore", "12345", "longestRun", "900", "totalDistance", "4000", "gamesPlayed", "7", "totalCoins", "321", "mostCoins", "99");
         PlayerPrefs.SetString("totalScores", "5000000000");
@@ -280,7 +280,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_OptionsKeepVolumesAndSwitchesAndCancelARunningTutorial()
+    public void OptionsKeepVolumesAndSwitchesAndCancelARunningTutorial()
     {
         Play.Run();
         Play.Do("wait 1.5", "set MenuManager MenuManager currentMenuState OptionsMenu");
@@ -302,7 +302,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_StoreBuysUtilitiesAndUpgradesPowerUpsToTheMaximum()
+    public void StoreBuysUtilitiesAndUpgradesPowerUpsToTheMaximum()
     {
         Play.Start("totalCoins", "6600");
         Play.Do("send MainMenu StoreClicked", "send StoreMenu ResurrectionClicked", "send StoreMenu BoostClicked");
@@ -334,7 +334,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_MoreCoinsShowsPricesSellsPackagesAndRewardsVideos()
+    public void MoreCoinsShowsPricesSellsPackagesAndRewardsVideos()
     {
         Play.Start("totalCoins", "100");
         DataManager.Instance.packagesPricesData = new[] { new PackagePriceData { price = "$0.99" }, new PackagePriceData { price = " " } };
@@ -362,7 +362,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16_ObjectivesListDescriptionsAndTheDebugGuiChangesThem()
+    public void ObjectivesListDescriptionsAndTheDebugGuiChangesThem()
     {
         Play.Start();
         Play.Do("set MenuManager MenuManager ShowDebugGUI true", "set MenuManager MenuManager currentMenuState ObjectivesMenu", "gui ResetObjectives");
@@ -384,7 +384,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job17_ObjectivesCompletedShowsEntriesAndTheMultiplier()
+    public void ObjectivesCompletedShowsEntriesAndTheMultiplier()
     {
         Play.Start("achievement3", "1");
         Play.Do("set MenuManager MenuManager currentMenuState ObjectivesCompletedMenu", "wait 0.2");
@@ -395,7 +395,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job18_SoundsPlayMusicMenuSoundsFootstepsAndAlternatives()
+    public void SoundsPlayMusicMenuSoundsFootstepsAndAlternatives()
     {
         Play.Run("tutorialOn", "0");
         Assert.Contains("NinjaRun1", Play.Sounds());
@@ -421,7 +421,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job19_WorldTriggersTurnTripJumpAndAnimate()
+    public void WorldTriggersTurnTripJumpAndAnimate()
     {
         Play.Run("tutorialOn", "0");
         Playr runner = GameManager.Instance.Player;
@@ -448,7 +448,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job20_CameraFollowsScreenFixAndPlayerCharacter()
+    public void CameraFollowsScreenFixAndPlayerCharacter()
     {
         Play.Start();
         PlayerCharacter character = Play.Get<PlayerCharacter>("Player");
@@ -466,7 +466,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job21_SkippingTheTutorialRestoresTheGameAndSavesItDoneAndNewGameCancelsIt()
+    public void SkippingTheTutorialRestoresTheGameAndSavesItDoneAndNewGameCancelsIt()
     {
         Play.Run();
         Play.Do("wait 1.5", "send HUDMenu PauseButtonClicked", "send PauseMenu NewGameClicked", "send PopUpMenu YesBtnClicked");
@@ -491,7 +491,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job22_StatsManagerSpendsEarnsAndSavesGold()
+    public void StatsManagerSpendsEarnsAndSavesGold()
     {
         Play.Start("totalCoins", "1000");
         StatsManager stats = StatsManager.Instance;
